@@ -34,7 +34,7 @@ namespace UnrealQFEInstaller
                 {
                     // The manifest is JSON despite the .dat extension; malformed JSON throws
                     // JsonException, which the caller reports without the detail text.
-                    var manifest = (Dictionary<string, JsonElement>)(JsonSerializer.Deserialize(File.ReadAllText(ueManifest), typeof(Dictionary<string, JsonElement>))!);
+                    var manifest = JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(ueManifest))!;
                     if (!manifest.TryGetValue("InstallationList", out var installationlist))
                     {
                         throw new InstallLocationException(String.Format("UnrealEngineLauncher Manifest \"{0}\" does not have \"InstallationList\".", ueManifest));
