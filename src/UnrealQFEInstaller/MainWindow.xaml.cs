@@ -123,7 +123,7 @@ namespace UnrealQFEInstaller
             MainLabel.Content = "Patching... ";
             // Patching runs off the UI thread so the window stays responsive; every UI update from
             // the event handlers must go through Dispatcher.Invoke.
-            Thread Thread = new Thread(() =>
+            Thread patchingThread = new Thread(() =>
             {
                 QFEPatchingEvents Events = new QFEPatchingEvents();
                 Events.PostEntriesLoadEvent += (System.IO.Compression.ZipArchive Files) =>
@@ -165,7 +165,7 @@ namespace UnrealQFEInstaller
 
                 Unpacker.Unpack(EnginePath!, Events);
             });
-            Thread.Start();
+            patchingThread.Start();
         }
     }
 }
